@@ -621,6 +621,9 @@ namespace AnaCps
         private delegate void delgUpdateProgress(string text, int value);
         private void UpdateProgress(string text, int value)
         {
+            // An update still queued when the transfer ended would overwrite TransferResult's text.
+            if (!DP.flagTransmitting)
+                return;
             lab_progress.Text = text;
             progressBar.Value = value;
         }
