@@ -20,8 +20,8 @@ namespace AnaCps.Data
     /// </summary>
     public class DataProtocol
     {
-        public const string Model = "ANA-1846";
-        public const int RecordSize = 161;
+        private const string Model = "ANA-1846";
+        private const int RecordSize = 161;
         private const int BlockSize = 16;
         private const byte ACK = 0x06;
         private const byte NAK = 0x15;
