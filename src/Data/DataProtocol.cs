@@ -161,7 +161,7 @@ namespace AnaCps.Data
 
         private static byte[] PasswordFrame(char command, string password)
         {
-            byte[] pwd = Encoding.ASCII.GetBytes(password ?? "");
+            byte[] pwd = Encoding.ASCII.GetBytes(password);
             return new byte[] { (byte)command, (byte)pwd.Length }.Concat(pwd).ToArray();
         }
 
