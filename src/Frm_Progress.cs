@@ -161,10 +161,11 @@ namespace AnaCps
                         }
 
                         FileStream fs = new FileStream(AnaCPS.Frm_TunePath.TunePath, FileMode.Open, FileAccess.Read);
+                        Frm_Progress.FlgSet = false;
 
                         // Each pass parses the same buffer again, so with a file longer than 161
                         // bytes the last block read wins. An empty file never enters the loop and
-                        // leaves FlgSet as it was.
+                        // leaves FlgSet false.
                         while (fs.Read(receiveBuf1, 0, receiveBuf1.Length) > 0)
                         {
 

@@ -148,6 +148,11 @@ public class TransferTests : IDisposable
         Assert.Equal("Success!", write.Progress);
         Assert.Equal("Tip;", write.Boxes);
         Assert.Equal(Record(5), File.ReadAllBytes(Memory));
+
+        // An empty tune file loads nothing, so the flag from the write above must not stay.
+        File.WriteAllBytes(tuneFile, new byte[0]);
+        Assert.Equal("Success!", Run("Write", new DataSetApp()).Progress);
+        Assert.False(Frm_Progress.FlgSet);
     }
 
     [Fact]
