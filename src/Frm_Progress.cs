@@ -41,7 +41,7 @@ namespace AnaCps
         public static bool FlgPwd = false;
 
         /// <summary>
-        /// 忘了重置
+        /// 调谐文件已载入标识
         /// </summary>
         public static bool FlgSet = false;
 
