@@ -130,7 +130,7 @@ namespace AnaCps
                 int i, LocalAddr;
                 // Holds one 161-byte tuning record: 100 bytes of power (25 × 4), 26 of squelch (13
                 // × 2), 9 of VOX levels, then 26 bytes of single settings from offset 135 to 160.
-                byte[] receiveBuf1 = new byte[161];
+                byte[] tuneBuf = new byte[161];
 
                 // The mode comes from the title the caller sets before showing the dialog; only
                 // these exact strings match.
@@ -166,16 +166,16 @@ namespace AnaCps
                         // Each pass parses the same buffer again, so with a file longer than 161
                         // bytes the last block read wins. An empty file never enters the loop and
                         // leaves FlgSet false.
-                        while (fs.Read(receiveBuf1, 0, receiveBuf1.Length) > 0)
+                        while (fs.Read(tuneBuf, 0, tuneBuf.Length) > 0)
                         {
 
                             // Entry i uses bytes i*4 to i*4+3; entry 24 ends at byte 99.
                             for (i = 0; i < 25; ++i)
                             {
-                                appData.dataPowerInfor[i].Low3Pow = receiveBuf1[i * 4];
-                                appData.dataPowerInfor[i].High3Pow = receiveBuf1[i * 4 + 1];
-                                appData.dataPowerInfor[i].Low4Pow = receiveBuf1[i * 4 + 2];
-                                appData.dataPowerInfor[i].High4Pow = receiveBuf1[i * 4 + 3];
+                                appData.dataPowerInfor[i].Low3Pow = tuneBuf[i * 4];
+                                appData.dataPowerInfor[i].High3Pow = tuneBuf[i * 4 + 1];
+                                appData.dataPowerInfor[i].Low4Pow = tuneBuf[i * 4 + 2];
+                                appData.dataPowerInfor[i].High4Pow = tuneBuf[i * 4 + 3];
                             }
 
                             LocalAddr = 100;
@@ -183,58 +183,58 @@ namespace AnaCps
                             // 125.
                             for (i = 0; i < 13; ++i)
                             {
-                                appData.dataSqlInfor[i].Sql1Narrow = receiveBuf1[LocalAddr + i * 2];
-                                appData.dataSqlInfor[i].Sql1Wide = receiveBuf1[LocalAddr + i * 2 + 1];
+                                appData.dataSqlInfor[i].Sql1Narrow = tuneBuf[LocalAddr + i * 2];
+                                appData.dataSqlInfor[i].Sql1Wide = tuneBuf[LocalAddr + i * 2 + 1];
                             }
 
                             LocalAddr = 126;
                             // The nine VOX levels take bytes 126 to 134.
                             for (i = 0; i < 9; i++)
                             {
-                                appData.data1846S.SetVoxLvVal(i, receiveBuf1[LocalAddr + i]);
+                                appData.data1846S.SetVoxLvVal(i, tuneBuf[LocalAddr + i]);
                             }
 
                             LocalAddr = 135;
                             // Operands are read left to right, so byte 135 is the low byte and
                             // byte 136 the high byte: 0x34 then 0x12 gives 0x1234. The same holds
                             // for MixFreqW at bytes 137 and 138.
-                            appData.data1846S.MixFreqN = receiveBuf1[LocalAddr++] + (receiveBuf1[LocalAddr++] << 8);
+                            appData.data1846S.MixFreqN = tuneBuf[LocalAddr++] + (tuneBuf[LocalAddr++] << 8);
 
-                            appData.data1846S.MixFreqW = receiveBuf1[LocalAddr++] + (receiveBuf1[LocalAddr++] << 8);
+                            appData.data1846S.MixFreqW = tuneBuf[LocalAddr++] + (tuneBuf[LocalAddr++] << 8);
 
-                            appData.data1846S.TxPow = receiveBuf1[LocalAddr++];
+                            appData.data1846S.TxPow = tuneBuf[LocalAddr++];
 
-                            appData.data1846S.MicTune = receiveBuf1[LocalAddr++];
+                            appData.data1846S.MicTune = tuneBuf[LocalAddr++];
 
-                            appData.data1846S.MicDig = receiveBuf1[LocalAddr++];
+                            appData.data1846S.MicDig = tuneBuf[LocalAddr++];
 
-                            appData.data1846S.MicAna = receiveBuf1[LocalAddr++];
+                            appData.data1846S.MicAna = tuneBuf[LocalAddr++];
 
-                            appData.data1846S.VoiCode = receiveBuf1[LocalAddr++];
-                            appData.data1846S.DtmfCode = receiveBuf1[LocalAddr++];
+                            appData.data1846S.VoiCode = tuneBuf[LocalAddr++];
+                            appData.data1846S.DtmfCode = tuneBuf[LocalAddr++];
 
-                            appData.data1846S.DcsN = receiveBuf1[LocalAddr++];
-                            appData.data1846S.DcsW = receiveBuf1[LocalAddr++];
+                            appData.data1846S.DcsN = tuneBuf[LocalAddr++];
+                            appData.data1846S.DcsW = tuneBuf[LocalAddr++];
 
-                            appData.data1846S.CtcssN = receiveBuf1[LocalAddr++];
-                            appData.data1846S.CtcssW = receiveBuf1[LocalAddr++];
+                            appData.data1846S.CtcssN = tuneBuf[LocalAddr++];
+                            appData.data1846S.CtcssW = tuneBuf[LocalAddr++];
 
-                            appData.data1846S.Noise1HW = receiveBuf1[LocalAddr++];
-                            appData.data1846S.Noise1LW = receiveBuf1[LocalAddr++];
-                            appData.data1846S.Noise1HN = receiveBuf1[LocalAddr++];
-                            appData.data1846S.Noise1LN = receiveBuf1[LocalAddr++];
+                            appData.data1846S.Noise1HW = tuneBuf[LocalAddr++];
+                            appData.data1846S.Noise1LW = tuneBuf[LocalAddr++];
+                            appData.data1846S.Noise1HN = tuneBuf[LocalAddr++];
+                            appData.data1846S.Noise1LN = tuneBuf[LocalAddr++];
 
-                            appData.data1846S.Noise2HW = receiveBuf1[LocalAddr++];
-                            appData.data1846S.Noise2LW = receiveBuf1[LocalAddr++];
-                            appData.data1846S.Noise2HN = receiveBuf1[LocalAddr++];
-                            appData.data1846S.Noise2LN = receiveBuf1[LocalAddr++];
+                            appData.data1846S.Noise2HW = tuneBuf[LocalAddr++];
+                            appData.data1846S.Noise2LW = tuneBuf[LocalAddr++];
+                            appData.data1846S.Noise2HN = tuneBuf[LocalAddr++];
+                            appData.data1846S.Noise2LN = tuneBuf[LocalAddr++];
 
                             // The last group ends at byte 160, the final byte of the 161-byte
                             // record.
-                            appData.data1846S.Rssi3HW = receiveBuf1[LocalAddr++];
-                            appData.data1846S.Rssi3LW = receiveBuf1[LocalAddr++];
-                            appData.data1846S.Rssi3HN = receiveBuf1[LocalAddr++];
-                            appData.data1846S.Rssi3LN = receiveBuf1[LocalAddr++];
+                            appData.data1846S.Rssi3HW = tuneBuf[LocalAddr++];
+                            appData.data1846S.Rssi3LW = tuneBuf[LocalAddr++];
+                            appData.data1846S.Rssi3HN = tuneBuf[LocalAddr++];
+                            appData.data1846S.Rssi3LN = tuneBuf[LocalAddr++];
 
                             Frm_Progress.FlgSet = true;
 
